@@ -168,8 +168,8 @@ public class EnemyControl : MonoBehaviour
     void Start()
     {
       
-        // Read only when FuncGameStart schedules the shuriken timer, so a later change has no
-        // effect on a timer that is already running.
+        // The starting shuriken interval; FuncChangeShurikenRepetedTime reschedules the running
+        // timer when it changes.
         shurikenRepeteeTime = 1.0f;
         isGameRunning = true;
   
@@ -212,11 +212,15 @@ public class EnemyControl : MonoBehaviour
     }
 
     /// <summary>
-    /// Takes effect only on the next FuncGameStart, because InvokeRepeating copies the interval
-    /// when it is scheduled.
+    /// A new interval restarts the shuriken timer at that interval, since InvokeRepeating copies it
+    /// when it is scheduled; the same value changes nothing.
     /// </summary>
     public void FuncChangeShurikenRepetedTime(float repetedTime) {
-        shurikenRepeteeTime = repetedTime;
+        if (repetedTime != shurikenRepeteeTime) {
+            shurikenRepeteeTime = repetedTime;
+            CancelInvoke("FuncThrowShuriken");
+            InvokeRepeating("FuncThrowShuriken", shurikenRepeteeTime, shurikenRepeteeTime);
+        }
     }
 
     /// <summary>
