@@ -62,11 +62,11 @@ public class JobTests : Play
     {
         Begin(18);
         Fly(1.5f);
-        Assert.InRange(Fired(0.9f), 15, 20);
+        Assert.InRange(Appearing("Bullet", 0.9f).Count, 15, 20);
 
         GameScene.bonus.SetActive(true);
         Drop(GameScene.bonus, PlayerAt);
-        Assert.InRange(Fired(0.9f), 30, 40);
+        Assert.InRange(Appearing("Bullet", 0.9f).Count, 30, 40);
 
         GameObject shot = null;
         float firedAt = 0f, returnedAfter = 0f;
@@ -176,22 +176,12 @@ public class JobTests : Play
         Begin(18);
         Fly(1.5f);
         UIControl.MyInstance.FuncAddScore(11);
-        HashSet<GameObject> last = Active("Shuriken");
-        var spawns = new List<float>();
-        Fly(3f, () =>
-        {
-            HashSet<GameObject> now = Active("Shuriken");
-            if (now.Any(star => !last.Contains(star)))
-            {
-                spawns.Add(Time.time);
-            }
-            last = now;
-        });
+        List<float> spawns = Appearing("Shuriken", 3f);
         Assert.True(spawns.Count >= 3);
         Assert.All(spawns.Zip(spawns.Skip(1), (a, b) => b - a), gap => Assert.InRange(gap, 0.88f, 0.92f));
 
         UIControl.MyInstance.FuncAddScore(10);
-        last = Active("Shuriken");
+        HashSet<GameObject> last = Active("Shuriken");
         GameObject fresh = null;
         FlyUntil(() => (fresh = Active("Shuriken").FirstOrDefault(star => !last.Contains(star))) != null, 1f);
         Run("wait 0.05");

@@ -68,18 +68,18 @@ public abstract class Play
 
     protected static HashSet<GameObject> Active(string tag) => GameObject.FindGameObjectsWithTag(tag).ToHashSet();
 
-    // How many bullets the guns fire while the player flies for the given time.
-    protected static int Fired(float seconds)
+    // When objects of the tag come into play while the player flies for the given time, one time each.
+    protected static List<float> Appearing(string tag, float seconds)
     {
-        HashSet<GameObject> last = Active("Bullet");
-        int fired = 0;
+        HashSet<GameObject> last = Active(tag);
+        List<float> times = new List<float>();
         Fly(seconds, () =>
         {
-            HashSet<GameObject> now = Active("Bullet");
-            fired += now.Count(bullet => !last.Contains(bullet));
+            HashSet<GameObject> now = Active(tag);
+            times.AddRange(now.Where(thing => !last.Contains(thing)).Select(thing => Time.time));
             last = now;
         });
-        return fired;
+        return times;
     }
 
     // Moves an object onto a place and runs two frames, so a physics step sees it there.
