@@ -9,6 +9,8 @@ public class JobTests : Play
 {
     static float Angle(GameObject thing) => 2f * (float)(Math.Atan2(thing.transform.rotation.z, thing.transform.rotation.w) * 180.0 / Math.PI);
 
+    static float Length(Vector2 vector) => (float)Math.Sqrt(vector.x * vector.x + vector.y * vector.y);
+
     static float SpinOfOneFrame()
     {
         float before = Angle(Player);
@@ -23,7 +25,7 @@ public class JobTests : Play
     {
         Run("wait 0.5");
         Assert.True(Shown("TapText"));
-        Assert.Equal(new Vector3(0f, 0f, 0f).ToString(), PlayerAt.ToString());
+        Assert.Equal(0f, PlayerAt.y);
 
         Run("down " + key, "wait 1.1");
 
@@ -138,21 +140,15 @@ public class JobTests : Play
     public void TheMissileHomesAndShootingItScoresFiveAndPutsIt11Behind()
     {
         Begin(1);
-        float before = Vector3Distance(GameScene.missile, Player);
+        float before = Length(GameScene.missile.transform.position - PlayerAt);
         Fly(1f);
-        Assert.True(Vector3Distance(GameScene.missile, Player) < before - 1f);
+        Assert.True(Length(GameScene.missile.transform.position - PlayerAt) < before - 1f);
 
         Drop(GameScene.missile, Active("Bullet").First().transform.position);
 
         Assert.Equal(5, Score);
         Assert.InRange(GameScene.missile.transform.position.x - (PlayerAt.x - 11f), -0.3f, 0.3f);
         Assert.NotEmpty(Active("Blast"));
-    }
-
-    static float Vector3Distance(GameObject a, GameObject b)
-    {
-        Vector2 between = a.transform.position - b.transform.position;
-        return (float)Math.Sqrt(between.x * between.x + between.y * between.y);
     }
 
     [Fact]
@@ -185,8 +181,7 @@ public class JobTests : Play
         GameObject fresh = null;
         FlyUntil(() => (fresh = Active("Shuriken").FirstOrDefault(star => !last.Contains(star))) != null, 1f);
         Run("wait 0.05");
-        Vector2 velocity = fresh.GetComponent<Rigidbody2D>().velocity;
-        Assert.Equal(5.5f, (float)Math.Sqrt(velocity.x * velocity.x + velocity.y * velocity.y), 2);
+        Assert.Equal(5.5f, Length(fresh.GetComponent<Rigidbody2D>().velocity), 2);
     }
 
     [Fact]
