@@ -9,7 +9,6 @@ namespace UnityEngine
 	public static class Engine
 	{
 		public const float FrameTime = 1f / 60f;
-		const float FixedTime = 0.02f;
 
 		internal static readonly List<GameObject> objects = new List<GameObject>();
 		internal static readonly List<Timer> timers = new List<Timer>();
@@ -41,11 +40,11 @@ namespace UnityEngine
 			Input.NextFrame();
 			Time.deltaTime = FrameTime * Time.timeScale;
 			fixedTimeDue += Time.deltaTime;
-			while (fixedTimeDue >= FixedTime - 1e-6)
+			while (fixedTimeDue >= Physics2D.step - 1e-6)
 			{
-				fixedTimeDue -= FixedTime;
+				fixedTimeDue -= Physics2D.step;
 				Send("FixedUpdate");
-				Physics2D.Step(FixedTime);
+				Physics2D.Step();
 			}
 			Send("Update");
 			Time.now += Time.deltaTime;

@@ -35,13 +35,13 @@ namespace UnityEngine
 		internal const float step = 0.02f;
 		static HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
 
-		internal static void Step(float time)
+		internal static void Step()
 		{
 			foreach (Rigidbody2D body in Engine.Active<Rigidbody2D>())
 			{
-				body.velocity += new Vector2(0f, -9.81f * body.gravityScale * time);
-				body.transform.position += (Vector3)(body.velocity * time);
-				body.transform.rotation = Quaternion.Euler(0f, 0f, body.angularVelocity * time) * body.transform.rotation;
+				body.velocity += new Vector2(0f, -9.81f * body.gravityScale * step);
+				body.transform.position += (Vector3)(body.velocity * step);
+				body.transform.rotation = Quaternion.Euler(0f, 0f, body.angularVelocity * step) * body.transform.rotation;
 			}
 			List<Collider2D> colliders = Engine.Active<Collider2D>().ToList();
 			HashSet<(Collider2D, Collider2D)> now = new HashSet<(Collider2D, Collider2D)>();
