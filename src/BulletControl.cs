@@ -187,12 +187,12 @@ public class BulletControl : MonoBehaviour
     }
 
     /// <summary>
-    /// Each pickup schedules its own deactivation after 6 seconds, so an earlier pickup's timer can
-    /// turn the bonus off before the later pickup's 6 seconds are up.
+    /// Each pickup gives the bonus a fresh 6 seconds; an earlier pickup's timer is cancelled.
     /// </summary>
     public void FuncSetBonusActivate()
     {
         bonusActivate = true;
+        CancelInvoke("FuncSetBonusDeactivate");
         Invoke("FuncSetBonusDeactivate", 6);
     }
 

@@ -15,6 +15,8 @@ public class BulletRun : MonoBehaviour
     {
 
         rBody = GetComponent<Rigidbody2D>();
+        rBody.velocity = new Vector2(0.0f, 0.0f);
+        CancelInvoke("FuncDestroyedObject");
         Invoke("FuncDestroyedObject", 1.0f);
     }
 

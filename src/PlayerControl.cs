@@ -67,7 +67,8 @@ public class PlayerControl : MonoBehaviour
 
 
 
-        if (Input.GetKeyDown(KeyCode.Space)) {
+        if (!firstTouchPress && Input.GetKeyDown(KeyCode.Space)) {
+            firstTouchPress = true;
             FuncPlayerReady();
         }
 
@@ -133,8 +134,8 @@ public class PlayerControl : MonoBehaviour
     }
 
     /// <summary>
-    /// Turns on gravity and forward speed and starts all spawners. Pressing Space calls this again,
-    /// which schedules another set of enemy timers.
+    /// Turns on gravity and forward speed and starts all spawners, once a run: the first tap or
+    /// Space calls it.
     /// </summary>
     public void FuncPlayerReady() {
 

@@ -37,6 +37,7 @@ public class ShurikenControl : MonoBehaviour {
 		moveSpeed = UIControl.MyInstance.shurikenMoveSpeed;
 
 		// After this delay the heading is frozen and the star keeps its last direction.
+		CancelInvoke("FuncStopRotation");
 		Invoke("FuncStopRotation", 1.0f);
 
 
@@ -45,6 +46,7 @@ public class ShurikenControl : MonoBehaviour {
 	void FuncStopRotation()
 	{
 		isRotation = false;
+		GetComponent<Rigidbody2D>().angularVelocity = 0.0f;
 	}
 
 	void FixedUpdate () {

@@ -62,7 +62,7 @@ public class JobTests : Play
     [Fact]
     public void ThreeGunsFireSixWhileTheBonusLastsAndABulletReturnsAfterOneSecond()
     {
-        Begin(18);
+        Begin(28);
         Fly(1.5f);
         Assert.InRange(Appearing("Bullet", 0.9f).Count, 15, 20);
 
@@ -86,12 +86,24 @@ public class JobTests : Play
             }
         });
         Assert.InRange(returnedAfter, 0.95f, 1.05f);
+
+        // A bullet that a hit returns is fired again at rest and lives a whole second anew.
+        HashSet<GameObject> earlier = Active("Bullet");
+        Fly(0.5f);
+        GameObject hit = Active("Bullet").First(earlier.Contains);
+        Drop(GameScene.missile, hit.transform.position);
+        Assert.Contains(hit, BulletControl.MyInstance.BulletStack);
+        FlyUntil(() => hit.activeSelf, 0.3f);
+        float refiredAt = Time.time;
+        Assert.True(Length(hit.GetComponent<Rigidbody2D>().velocity) < 1f);
+        FlyUntil(() => !hit.activeSelf, 1.2f);
+        Assert.InRange(Time.time - refiredAt, 0.95f, 1.05f);
     }
 
     [Fact]
     public void StarsAndSawsComeOutOfTheirPoolsAndTheBorderReturnsThem()
     {
-        Begin(18);
+        Begin(28);
         FlyUntil(() => Active("Shuriken").Any(), 1f);
         GameObject star = Active("Shuriken").Single();
         Assert.Contains(star.transform.position.x - PlayerAt.x, new[] { 13f, -8f });
@@ -103,15 +115,29 @@ public class JobTests : Play
         Vector3 heading = star.transform.up;
         Assert.True(heading.x * toPlayer.x + heading.y * toPlayer.y > 0.8f);
 
+        Drop(star, LeftBorder);
+        Assert.False(star.activeSelf);
+        Assert.Equal(5, Pool(star.name).Count);
+
+        // Made again within its first second, as the spawner does, it homes a whole second anew,
+        // then flies straight.
+        Assert.Same(star, Pool(star.name).Pop());
+        star.transform.position = PlayerAt + new Vector3(-8f, 0f, 0f);
+        star.transform.rotation = Quaternion.identity;
+        star.SetActive(true);
+        Fly(0.9f);
+        Assert.NotEqual(0f, star.GetComponent<Rigidbody2D>().angularVelocity);
+        Fly(0.15f);
+        heading = star.transform.up;
+        Fly(0.1f);
+        Assert.True(star.activeSelf);
+        Assert.Equal(heading.ToString(), star.transform.up.ToString());
+
         FlyUntil(() => Active("Saw").Any(), 4f);
         GameObject saw = Active("Saw").Single();
         Assert.Equal(13f, saw.transform.position.x - PlayerAt.x, 3);
-
-        Drop(star, LeftBorder);
         Drop(saw, LeftBorder);
-        Assert.False(star.activeSelf);
         Assert.False(saw.activeSelf);
-        Assert.Equal(5, Pool(star.name).Count);
         Assert.Equal(3, Pool(saw.name).Count);
     }
 
@@ -144,7 +170,7 @@ public class JobTests : Play
         Fly(1f);
         Assert.True(Length(GameScene.missile.transform.position - PlayerAt) < before - 1f);
 
-        Drop(GameScene.missile, Active("Bullet").First().transform.position);
+        Drop(GameScene.missile, Active("Bullet").OrderBy(bullet => Length(bullet.transform.position - PlayerAt)).Last().transform.position);
 
         Assert.Equal(5, Score);
         Assert.InRange(GameScene.missile.transform.position.x - (PlayerAt.x - 11f), -0.3f, 0.3f);
@@ -154,7 +180,7 @@ public class JobTests : Play
     [Fact]
     public void TheBonusAppearsAheadAndTakingItGivesTen()
     {
-        Begin(18);
+        Begin(28);
         FlyUntil(() => GameScene.bonus.activeSelf, 7.5f);
         Assert.True(GameScene.bonus.activeSelf);
         Assert.Equal(13f, GameScene.bonus.transform.position.x - PlayerAt.x, 3);
@@ -169,7 +195,7 @@ public class JobTests : Play
     [Fact]
     public void AboveTenPointsStarsComeEvery09SecondsAndAbove20TheyFlyAt55()
     {
-        Begin(18);
+        Begin(28);
         Fly(1.5f);
         UIControl.MyInstance.FuncAddScore(11);
         List<float> spawns = Appearing("Shuriken", 3f);
@@ -360,7 +386,7 @@ public class JobTests : Play
         Assert.Contains(looks, look => look == "BackGround01 BackGround01" || look == "BackGround02 BackGround02");
 
         Restart(1);
-        Begin(18);
+        Begin(28);
         FlyUntil(() => GameScene.tiles[0].transform.position.x > 0f, 5f);
         Assert.Equal(22.4f, GameScene.tiles[0].transform.position.x, 3);
         Assert.True(GameObject.FindGameObjectWithTag("MainCamera").transform.position.x - 8.9f > 5.6f);

@@ -18,9 +18,11 @@ namespace UnityEngine
 		static bool reload;
 		static double fixedTimeDue;
 
-		// Registers the scene builder and builds the scene; SceneManager.LoadScene builds it again.
+		// Starts the program anew at time 0: registers the scene builder and builds the scene;
+		// SceneManager.LoadScene builds it again.
 		public static void Load(Action sceneBuilder)
 		{
+			Time.now = fixedTimeDue = 0;
 			builder = sceneBuilder;
 			Build();
 		}

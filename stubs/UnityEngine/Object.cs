@@ -87,13 +87,6 @@ namespace UnityEngine
 			}
 			else
 			{
-				// The body is made anew when it is enabled again, so it starts at rest.
-				Rigidbody2D body = GetComponent<Rigidbody2D>();
-				if (body != null)
-				{
-					body.velocity = new Vector2(0, 0);
-					body.angularVelocity = 0;
-				}
 				Physics2D.Forget();
 			}
 		}
