@@ -5,7 +5,7 @@ public class CameraControl : MonoBehaviour
     public GameObject player;
     Vector3 offset;
 
-    Vector3 tt;
+    Vector3 playerXPosition;
 
     // Start is called before the first frame update
     void Start()
@@ -23,7 +23,7 @@ public class CameraControl : MonoBehaviour
     /// </summary>
     private void LateUpdate()
     {
-        tt = new Vector3(player.transform.position.x, 0, 0);
-        transform.position = tt + offset;
+        playerXPosition = new Vector3(player.transform.position.x, 0, 0);
+        transform.position = playerXPosition + offset;
     }
 }
