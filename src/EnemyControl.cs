@@ -59,13 +59,13 @@ public class EnemyControl : MonoBehaviour
     int randomSelect;
     
     float randomYValue;
-    float staticValue13;
-    float shurikenRepeteeTime;
+    float playerXOffset;
+    float shurikenRepetedTime;
 
     /// <summary>
     /// Reused for every spawn position, so no caller may rely on it between calls.
     /// </summary>
-    Vector3 newPosiiton;
+    Vector3 newPosition;
     GameObject tempGameObject;
     
     Stack<GameObject> saw01Stck = new Stack<GameObject>();
@@ -170,7 +170,7 @@ public class EnemyControl : MonoBehaviour
       
         // The starting shuriken interval; FuncChangeShurikenRepetedTime reschedules the running
         // timer when it changes.
-        shurikenRepeteeTime = 1.0f;
+        shurikenRepetedTime = 1.0f;
         isGameRunning = true;
   
 
@@ -208,7 +208,7 @@ public class EnemyControl : MonoBehaviour
         InvokeRepeating("FuncThrowSaw", 5f, 10f);
         InvokeRepeating("FuncThrowSaw", 20f, 10f);
 
-        InvokeRepeating("FuncThrowShuriken", 1f, shurikenRepeteeTime);
+        InvokeRepeating("FuncThrowShuriken", 1f, shurikenRepetedTime);
     }
 
     /// <summary>
@@ -216,10 +216,10 @@ public class EnemyControl : MonoBehaviour
     /// when it is scheduled; the same value changes nothing.
     /// </summary>
     public void FuncChangeShurikenRepetedTime(float repetedTime) {
-        if (repetedTime != shurikenRepeteeTime) {
-            shurikenRepeteeTime = repetedTime;
+        if (repetedTime != shurikenRepetedTime) {
+            shurikenRepetedTime = repetedTime;
             CancelInvoke("FuncThrowShuriken");
-            InvokeRepeating("FuncThrowShuriken", shurikenRepeteeTime, shurikenRepeteeTime);
+            InvokeRepeating("FuncThrowShuriken", shurikenRepetedTime, shurikenRepetedTime);
         }
     }
 
@@ -238,10 +238,10 @@ public class EnemyControl : MonoBehaviour
 
 
                     randomYValue = Random.Range(-4.51f, 4.51f);
-                    staticValue13 = 13.0f;
-                    newPosiiton = new Vector3(player.transform.position.x + staticValue13, randomYValue, 0.0f);
+                    playerXOffset = 13.0f;
+                    newPosition = new Vector3(player.transform.position.x + playerXOffset, randomYValue, 0.0f);
 
-                    bonus.transform.position = newPosiiton;
+                    bonus.transform.position = newPosition;
                     bonus.transform.rotation = Quaternion.identity;
                     bonus.SetActive(true);
                     
@@ -296,11 +296,11 @@ public class EnemyControl : MonoBehaviour
             // The float overload includes both ends; the band is a little narrower than the bonus
             // and shuriken ranges.
             randomYValue = Random.Range(-4.2f, 4.2f);
-                   staticValue13 = 13f;
-            newPosiiton = new Vector3(player.transform.position.x + staticValue13, randomYValue, 0.0f);
+                   playerXOffset = 13f;
+            newPosition = new Vector3(player.transform.position.x + playerXOffset, randomYValue, 0.0f);
 
 
-            tempGameObject.transform.position = newPosiiton;
+            tempGameObject.transform.position = newPosition;
             tempGameObject.transform.rotation = Quaternion.identity;
             tempGameObject.SetActive(true);
         }
@@ -383,17 +383,17 @@ public class EnemyControl : MonoBehaviour
             leftRightSelection = Random.Range(0, 3);
 
             if (leftRightSelection == 2) {
-                staticValue13 = -8f;
+                playerXOffset = -8f;
             }
             else { 
-                   staticValue13 = 13f;
+                   playerXOffset = 13f;
             }
             
      
-            newPosiiton = new Vector3(player.transform.position.x + staticValue13, randomYValue, 0.0f);
+            newPosition = new Vector3(player.transform.position.x + playerXOffset, randomYValue, 0.0f);
 
 
-            tempGameObject.transform.position = newPosiiton;
+            tempGameObject.transform.position = newPosition;
             tempGameObject.transform.rotation = Quaternion.identity;
             tempGameObject.SetActive(true);
         }

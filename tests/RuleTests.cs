@@ -9,7 +9,7 @@ public class RuleTests : Play
     [Fact]
     public void TheScoreStepsTheStarSpeedAndIntervalAtTheirEdges()
     {
-        FieldInfo interval = typeof(EnemyControl).GetField("shurikenRepeteeTime", BindingFlags.NonPublic | BindingFlags.Instance);
+        FieldInfo interval = typeof(EnemyControl).GetField("shurikenRepetedTime", BindingFlags.NonPublic | BindingFlags.Instance);
         (int add, float speed, float every)[] steps =
         {
             (10, 5.0f, 1.0f), (1, 5.0f, 0.9f), (9, 5.0f, 0.9f), (1, 5.5f, 0.8f), (9, 5.5f, 0.8f), (1, 5.5f, 0.7f),
