@@ -4,7 +4,6 @@ public class BulletRun : MonoBehaviour
 {
     public float speed;
 
-    private GameObject tempObj;
     Rigidbody2D rBody;
 
     /// <summary>
