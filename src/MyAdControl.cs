@@ -65,7 +65,7 @@ public class MyAdControl : MonoBehaviour
     /// Same conditions as FuncShowAd, so the caller can pick the ad screen or the menu before
     /// opening anything.
     /// </summary>
-    public bool FuncGetAddStatus() {
+    public bool FuncGetAdStatus() {
         if (isAllowAd)
         {
             if (Application.internetReachability != NetworkReachability.NotReachable)

@@ -112,7 +112,7 @@ public class PlayerControl : MonoBehaviour
 
             Instantiate(blastObject, gameObject.transform.position, transform.rotation);
             gameObject.SetActive(false);
-            isAllowAd = MyAdControl.MyInstance.FuncGetAddStatus();
+            isAllowAd = MyAdControl.MyInstance.FuncGetAdStatus();
 
             if (isAllowAd)
             {

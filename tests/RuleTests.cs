@@ -91,14 +91,14 @@ public class RuleTests : Play
     public void NoAdOnceOneWasShownAndNoneOffline()
     {
         Run("offline");
-        Assert.False(MyAdControl.MyInstance.FuncGetAddStatus());
+        Assert.False(MyAdControl.MyInstance.FuncGetAdStatus());
         MyAdControl.MyInstance.FuncShowAd();
         Assert.Null(Application.openedURL);
 
         PlayerPrefs.SetInt("adShowCount", 1);
         Restart(1);
         Run("online");
-        Assert.False(MyAdControl.MyInstance.FuncGetAddStatus());
+        Assert.False(MyAdControl.MyInstance.FuncGetAdStatus());
         MyAdControl.MyInstance.FuncShowAd();
         Assert.Null(Application.openedURL);
     }
